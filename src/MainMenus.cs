@@ -56,7 +56,6 @@ public class MainMenus : MonoBehaviour
 
 			// A first launch starts with 1000 coins.
 			GameContants.coinsInHand = PlayerPrefs.GetInt ("" + GameContants.PlayPrefNames.COINS_IN_HAND, 1000);
-			cointInHandTxt.text = "" + GameContants.coinsInHand;
 
 			PlayerPrefs.Save ();
 		} 
@@ -64,6 +63,7 @@ public class MainMenus : MonoBehaviour
 		{
 			AdsManager.Instance.showChartBoostInterstitial();
 		}
+		cointInHandTxt.text = "" + GameContants.coinsInHand;
 
 		// The button stays hidden once RateUs has stored 1.
 		if (PlayerPrefs.GetInt ("RateUs", 0) == 0) 
@@ -432,14 +432,14 @@ public class MainMenus : MonoBehaviour
 	public void MoreGames()
 	{
         SoundManager.Instance.PlaySound(0);
-        Application.OpenURL("https://play.google.com/store/apps/developer?id=Example+Studio");
+        Application.OpenURL(GameContants.MoreGames);
 	}
 
 	public void RateUs()
 	{
         SoundManager.Instance.PlaySound(0);
 
-        Application.OpenURL("market://details?id=com.examplemaker.marvel.vs.dc.legend.superhero.fighting.arena");
+        Application.OpenURL(GameContants.RateUS);
 
 		// Storing 1 keeps the rate button hidden on later launches.
 		PlayerPrefs.SetInt ("RateUs",	1);
@@ -451,7 +451,7 @@ public class MainMenus : MonoBehaviour
 	public void PrivacyPolice()
 	{
         SoundManager.Instance.PlaySound(0);
-        Application.OpenURL("https://privacy.example/policy");
+        Application.OpenURL(GameContants.PrivacyPolicy);
 	}
 
 	public void ExistGame()
