@@ -139,7 +139,7 @@ namespace UnityEngine
 	public class SphereCollider : Collider { }
 	public class Renderer : Behaviour { public Material material; }
 	public class Rigidbody2D : Component { public bool simulated; }
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Acceleration }
 
 	public class Rigidbody : Component
 	{

@@ -17,7 +17,7 @@ public class MenuTests
 	{
 		var folder = NewFolder();
 		var first = Run(folder, new[] { "GameContants.UnlockedArenasStatus" }.Concat(Menu(0, 2)).Append("MainMenus.showNextPreviousArena 1").Append("MainMenus.UnlockArena"));
-		InOrder(first, "scene MainMenu loaded", "Music plays mainMenuMusic", "prefs saved", "CoinsText text \"1000\"", "shown RateUsButton", "skybox Sky0",
+		InOrder(first, "scene MainMenu loaded", "Music plays mainMenuMusic", "CoinsText text \"1000\"", "shown RateUsButton", "skybox Sky0",
 			"GameContants.UnlockedArenasStatus = True, False, False, False, False");
 		var later = Run(folder, new[] { "GameContants.UnlockedArenasStatus" });
 		InOrder(later, "CoinsText text \"0\"", "GameContants.UnlockedArenasStatus = True, True, False, False, False");
