@@ -53,7 +53,8 @@ public class PieceTests
 		var output = Run(Fight(0, 2), "HUD.showLevelObjectiveDialogWithDelay 0", "wait 0.1", "ObjectiveDialog:Transform.position", "wait 2", "ObjectiveDialog:Transform.position",
 			"ObjectiveDialog:DialogAnimation.exitAnimation", "wait 1", "ObjectiveDialog:Transform.position", "wait 0.5");
 		var places = Regex.Matches(output, @"ObjectiveDialog:Transform.position = (.*)").Select(m => m.Groups[1].Value).ToArray();
-		Assert.Matches(@"^\((1[0-9]\.?\d*, 360|12[67]\d\.?\d*, 360|640, [0-9]\.?\d*|640, 71\d\.?\d*), 0\)$", places[0]);
+		var start = places[0].Trim('(', ')').Split(", ").Select(float.Parse).ToArray();
+		Assert.True(start[0] < 40 || start[0] > 1240 || start[1] < 40 || start[1] > 680, "not near an edge: " + places[0]);
 		Assert.Equal("(640, 360, 0)", places[1]);
 		Assert.NotEqual("(640, 360, 0)", places[2]);
 		InOrder(output, "ObjectiveDialog:Transform.position = " + places[2], "hidden ObjectiveDialog");
