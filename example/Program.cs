@@ -2,6 +2,7 @@
 // and passes on the player's commands, read as lines from standard input (README.md lists them).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -32,6 +33,16 @@ static partial class Program
 			}
 		}
 	}
+
+	/// <summary>
+	/// The handlers that the menu's buttons call (the player buttons' with their number); as a
+	/// click would, they run only while their button is shown and interactable.
+	/// </summary>
+	static readonly Dictionary<string, string> buttons = new Dictionary<string, string>
+	{
+		{ "MainMenus.GameStart", "GameStartButton" },
+		{ "MainMenus.SelectPlayer", "PlayerButton" },
+	};
 
 	static void Run(string[] words)
 	{
@@ -69,6 +80,12 @@ static partial class Program
 			.FirstOrDefault(m => !(m is MethodInfo method) || method.GetParameters().Length == words.Length - 1);
 		if (member == null)
 			throw new ArgumentException("no member " + target + " taking " + (words.Length - 1) + " arguments");
+		if (buttons.TryGetValue(target, out var buttonName))
+		{
+			var button = Named(buttonName + string.Concat(words.Skip(1))).GetComponent<UnityEngine.UI.Button>();
+			if (!button.gameObject.activeInHierarchy || !button.interactable)
+				throw new ArgumentException(button.name + " can't be clicked now");
+		}
 		var instances = IsStatic(member) ? new object[] { null }
 			: objectName != null ? new object[] { Named(objectName).GetComponent(type) ?? throw new ArgumentException("no " + typeName + " on " + objectName) }
 			: Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent(type)).Where(c => c != null).ToArray();

@@ -42,9 +42,10 @@ public class MenuTests
 	[Fact]
 	public void ArenaBrowsingWrapsAroundAndShowsALockedArenasPrice()
 	{
-		var output = Run(Menu(0, 2), "MainMenus.showNextPreviousArena -1", "MainMenus.showNextPreviousArena 1");
+		var output = Run(Menu(0, 2), "MainMenus.showNextPreviousArena -1", "MainMenus.GameStart", "wait 0.1", "MainMenus.showNextPreviousArena 1");
 		InOrder(output, "shown ArenaModel0", "hidden ArenaModel0", "shown ArenaModel4", "CoinsRequiredText text \"3,000\"", "shown LockArena", "GameStartButton disabled",
-			"skybox Sky4", "shown ArenaModel0", "hidden LockArena", "GameStartButton enabled", "hidden ArenaModel4", "skybox Sky0");
+			"skybox Sky4", "error: GameStartButton can't be clicked now", "shown ArenaModel0", "hidden LockArena", "GameStartButton enabled", "hidden ArenaModel4", "skybox Sky0");
+		Assert.DoesNotContain("scene Loading", output);
 	}
 
 	[Fact]
