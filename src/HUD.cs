@@ -71,13 +71,15 @@ public class HUD : MonoBehaviour {
 	}
 	private WaitForSeconds timeDelay = new WaitForSeconds(1);
 	/// <summary>
-	/// Counts down once per scaled second and restarts itself; it does not stop after a dialog
-	/// opens, only when time runs out.
+	/// Counts down once per scaled second and restarts itself; it stops when time runs out or
+	/// once the complete or failed dialog is open.
 	/// </summary>
 	IEnumerator showTimeState()
 	{
 		
 		yield return timeDelay;
+		if (levelCompleteDialog.activeSelf || levelFailedDialog.activeSelf)
+			yield break;
 		TimeInHand--;
 		if (TimeInHand <= 0) {
 			levelFailTitleTxt.text = "Time's Up!";

@@ -64,10 +64,13 @@ public class FightTests
 	}
 
 	[Fact]
-	public void TheTimerCountsDownAndTimesOutTheFight()
+	public void TheTimerCountsDownAndTimesOutTheFightButStopsAfterAWin()
 	{
 		var output = Run(Fight(0, 2), "wait 306");
 		InOrder(output, "TimerText text \"299\"", "TimerText text \"298\"", "TimerText text \"1\"", "FailTitleText text \"Time's Up!\"", "time scale 0.2", "time scale 1", "shown FailedDialog");
+		var won = Run(Fight(0, 2), KillOpponents, "wait 306");
+		InOrder(won, "shown CompleteDialog");
+		Assert.DoesNotContain("Time's Up!", won);
 	}
 
 	[Fact]
