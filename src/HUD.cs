@@ -340,7 +340,7 @@ public class HUD : MonoBehaviour {
 	{
 		SoundManager.Instance.PlaySound (0);
 		CloseCurrentDialog (currentDialog);
-		Application.OpenURL ("market://details?id=com.example.fighting.arena");
+		Application.OpenURL (GameContants.RateUS);
 	}
 
 	public void ToggleCameraState()
