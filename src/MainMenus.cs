@@ -49,13 +49,13 @@ public class MainMenus : MonoBehaviour
 
 			// Arena 0 is never read from prefs; only indices 1 to 4 are loaded. The key is the
 			// prefix followed by the arena index, the same key UnlockArena writes.
-			for(int i = 1; i < 5; i++)
+			for(int i = 1; i < GameContants.Total_Arenas; i++)
 			{
 				GameContants.UnlockedArenasStatus [i] = PlayerPrefs.GetInt ("" + GameContants.PlayPrefNames.UNLOCK_ARENA+i, 0) == 0 ? false : true;
 			}
 
 			// A first launch starts with 1000 coins.
-			GameContants.coinsInHand = PlayerPrefs.GetInt ("" + GameContants.PlayPrefNames.COINS_IN_HAND, 1000);
+			GameContants.coinsInHand = PlayerPrefs.GetInt ("" + GameContants.PlayPrefNames.COINS_IN_HAND, GameContants.Default_Coins_In_Hand);
 
 			PlayerPrefs.Save ();
 		} 
@@ -317,7 +317,7 @@ public class MainMenus : MonoBehaviour
 		arenaSelectionMenu.SetActive (true);
 		arenas.gameObject.SetActive (true);
 
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < GameContants.Total_Arenas; i++)
         {
             if (arenaID == i)
             {
@@ -415,7 +415,7 @@ public class MainMenus : MonoBehaviour
             GameContants.currentArena = 4;
         }
 
-        GameContants.currentArena %= 5;
+        GameContants.currentArena %= GameContants.Total_Arenas;
 
         ShowArean(GameContants.currentArena);
 
