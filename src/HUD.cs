@@ -298,7 +298,7 @@ public class HUD : MonoBehaviour {
 		DestroyExtraAssets ();
 		// Scene index 2 is the loading scene, which then loads GameContants.currentScene; restart
 		// keeps the current scene value.
-		SceneManager.LoadScene (2);
+		SceneManager.LoadScene ((int)GameContants.SceneNames.Loading);
 	}
 
 	void DestroyExtraAssets()
@@ -318,7 +318,7 @@ public class HUD : MonoBehaviour {
 		SoundManager.Instance.PlaySound (0);
 		DestroyExtraAssets ();
 		GameContants.currentScene = GameContants.SceneNames.MainMenu;
-		SceneManager.LoadScene (2);
+		SceneManager.LoadScene ((int)GameContants.SceneNames.Loading);
 	}
 
 	public void showNextLevel()
@@ -327,7 +327,7 @@ public class HUD : MonoBehaviour {
 		DestroyExtraAssets ();
 		GameContants.currentScene = GameContants.SceneNames.MainMenu;
 		GameContants.isLevelSelectionMenu = true;        
-		SceneManager.LoadScene (2);
+		SceneManager.LoadScene ((int)GameContants.SceneNames.Loading);
 	}
 
 	public void CloseCurrentDialog(GameObject currentDialog)

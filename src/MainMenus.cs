@@ -426,7 +426,7 @@ public class MainMenus : MonoBehaviour
 	{
 		GameContants.currentScene = GameContants.SceneNames.GamePlay;
 		// This loads the scene at build index 2.
-		SceneManager.LoadScene (2);
+		SceneManager.LoadScene ((int)GameContants.SceneNames.Loading);
 	}
 
 	public void MoreGames()
